@@ -1,0 +1,6 @@
+namespace LTFramework.Attribute
+{
+    public class ItemDataPickerAttribute : System.Attribute
+    {
+    }
+}

@@ -1,0 +1,4 @@
+public static class Services
+{
+    public static RemoteConfig RemoteConfig { get; set; }
+}

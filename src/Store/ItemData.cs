@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ItemData : ScriptableObject
+{
+    public string UniqueId;
+}

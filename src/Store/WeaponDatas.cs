@@ -1,0 +1,6 @@
+public static class WeaponDatas
+{
+    public class WeaponData : ItemData
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace TelneDor.Menu
+{
+    public class UIScreen : MonoBehaviour
+    {
+    }
+}

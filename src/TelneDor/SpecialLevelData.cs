@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TelneDor
+{
+    public class SpecialLevelData : LevelData
+    {
+        public Texture Picture;
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for the remote config server: it holds the values that the server sent, by key.
+using System.Collections.Generic;
+
+public class RemoteConfig
+{
+    public readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+
+    public T Get<T>(string key, T defaultValue)
+    {
+        object value;
+        return Values.TryGetValue(key, out value) ? (T)value : defaultValue;
+    }
+}
