@@ -134,7 +134,6 @@ public class SniperTests
         Assert.That(sound.LastPlayed.name, Is.EqualTo("mission start"));
         Assert.That(started.Select(level => level.Title), Is.EqualTo(new[] { "S1.2" }));
         Assert.That(page.Get<Button>("_continueBtn").interactable, Is.False);
-        Scenes.Play(2);
     }
 
     [Test]

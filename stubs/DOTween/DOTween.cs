@@ -35,13 +35,12 @@ namespace DG.Tweening
         internal float StartValue;
         internal float EndValue;
         internal float Duration;
-        private float _delay;
         private float _elapsed;
         private Action _onComplete;
 
         public Tweener SetDelay(float delay)
         {
-            _delay = delay;
+            _elapsed = -delay;
             return this;
         }
 
@@ -54,12 +53,12 @@ namespace DG.Tweening
         internal bool Advance(float seconds)
         {
             _elapsed += seconds;
-            if (_elapsed < _delay)
+            if (_elapsed < 0)
             {
                 return false;
             }
             var position = Target.localPosition;
-            var done = Math.Min(1, (_elapsed - _delay) / Duration);
+            var done = Math.Min(1, _elapsed / Duration);
             position.x = StartValue + (EndValue - StartValue) * done;
             Target.localPosition = position;
             if (done < 1)
