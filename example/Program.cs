@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using Sniper.UI.Menus;
 using Store.Offer;
 using TelneDor.Menu;
@@ -19,8 +17,7 @@ WriteLine("After Facebook log-in: avatar " + panel.Get<RawImage>("_userAvatar").
 
 var page = Scenes.LoadSpecialPage();
 var sound = App.MenuMusic.GetComponent<AudioSource>();
-var items = page.Get<List<Transform>>("_specialItemList");
-Action<string> show = title => WriteLine(title + ", grid at x " + page.Get<Transform>("_grid").localPosition.x + ":\n  " + string.Join("\n  ", items.Select(Scenes.Describe)));
+Action<string> show = title => WriteLine(title + ", grid at x " + page.Get<Transform>("_grid").localPosition.x + ":\n  " + string.Join("\n  ", Scenes.Strip(page)));
 WriteLine("Special level animation enabled: " + page.Enabled);
 page.EndPageCallBack += level => WriteLine("Mission starts: " + level.Title);
 page.SelectMissionStartOrOff = true;

@@ -108,6 +108,11 @@ public static class Scenes
         }
     }
 
+    public static List<string> Strip(UISpecialPage page)
+    {
+        return page.Get<List<Transform>>("_specialItemList").Select(Describe).ToList();
+    }
+
     public static string Describe(Component item)
     {
         var pin = item.GetComponent<UISpecialPin>();

@@ -87,17 +87,12 @@ public class SniperTests
         return page;
     }
 
-    private static List<string> Strip(UISpecialPage page)
-    {
-        return page.Get<List<Transform>>("_specialItemList").Select(Scenes.Describe).ToList();
-    }
-
     [Test]
     public void MissionStartUnlocksTheSelectedLevelAndMovesToIt()
     {
         var page = Show(1, 5, true);
         Scenes.Play(2);
-        Assert.That(string.Join(", ", Strip(page)), Does.Contain("S0.4 fill 1 grey, == R1, S1.0 fill 1 grey, S1.1 fill 1 grey, S1.2 next fill 0, S1.3 locked fill 0, S1.4 locked fill 0, == R2 locked"));
+        Assert.That(string.Join(", ", Scenes.Strip(page)), Does.Contain("S0.4 fill 1 grey, == R1, S1.0 fill 1 grey, S1.1 fill 1 grey, S1.2 next fill 0, S1.3 locked fill 0, S1.4 locked fill 0, == R2 locked"));
         Assert.That(page.Get<Text>("_levelDesc").text, Is.EqualTo("Brief of S1.2"));
         Assert.That(page.Get<Transform>("_grid").localPosition.x, Is.EqualTo(-1750));
     }
@@ -116,7 +111,7 @@ public class SniperTests
         played.OnSpecialAnimEnd();
         Scenes.Play(2);
         Assert.That(grid.localPosition.x, Is.EqualTo(-2000));
-        Assert.That(Strip(page)[10], Is.EqualTo("S1.3 locked fill 0 plays next"));
+        Assert.That(Scenes.Strip(page)[10], Is.EqualTo("S1.3 locked fill 0 plays next"));
     }
 
     [Test]
@@ -173,7 +168,7 @@ public class SniperTests
     [TestCase(2, "S1.0", "== R1, == R2, == R3 locked last")]
     public void StripHoldsTheRegionsAroundTheSelectedOne(int region, string firstPin, string headers)
     {
-        var strip = Strip(Show(region, 1, true));
+        var strip = Scenes.Strip(Show(region, 1, true));
         Assert.That(strip[1], Does.StartWith(firstPin));
         Assert.That(string.Join(", ", strip.Where(item => item.StartsWith("=="))), Is.EqualTo(headers));
     }
