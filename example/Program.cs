@@ -30,7 +30,7 @@ Scenes.Select(1, 6);
 page.SelectMissionStartOrOff = false;
 Scenes.Play(2);
 var passed = page.Get<GameObject>("_hasPassSpecialItem").GetComponent<SpecialAnimatorEvent>();
-WriteLine("After the mission is won, grid at x " + page.Get<Transform>("_grid").localPosition.x + ": " + Scenes.Describe(passed));
+show("After the mission is won");
 passed.OnSpecialAnimGray();
 passed.OnSpecialAnimEnd();
 Scenes.Play(2);

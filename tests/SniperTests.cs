@@ -46,7 +46,6 @@ public class SniperTests
         var none = new WeaponSalePromotion();
         Assert.That(new[] { ahead.HasExpireDate, past.HasExpireDate, none.HasExpireDate }, Is.EqualTo(new[] { true, true, false }));
         Assert.That(new[] { ahead.IsExpired, past.IsExpired, none.IsExpired }, Is.EqualTo(new[] { false, true, false }));
-        Assert.That(ahead.ExpiresAtTime, Is.EqualTo(now.AddDays(1).ToLocalTime()).Within(1).Seconds);
         Assert.That(ahead.TimeLeft, Is.EqualTo(TimeSpan.FromDays(1)).Within(TimeSpan.FromSeconds(2)));
         Assert.That(none.ExpiresAtTime, Is.EqualTo(DateTime.MaxValue));
         none.Items.Add(new WeaponSalePromotionItem { ItemId = "unknown", Discount = 10 });

@@ -57,10 +57,8 @@ namespace DG.Tweening
             {
                 return false;
             }
-            var position = Target.localPosition;
             var done = Math.Min(1, _elapsed / Duration);
-            position.x = StartValue + (EndValue - StartValue) * done;
-            Target.localPosition = position;
+            Target.localPosition.x = StartValue + (EndValue - StartValue) * done;
             if (done < 1)
             {
                 return false;

@@ -7,7 +7,6 @@ public class RemoteConfig
 
     public T Get<T>(string key, T defaultValue)
     {
-        object value;
-        return Values.TryGetValue(key, out value) ? (T)value : defaultValue;
+        return Values.TryGetValue(key, out var value) ? (T)value : defaultValue;
     }
 }

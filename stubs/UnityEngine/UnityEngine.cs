@@ -117,7 +117,6 @@ namespace UnityEngine
             var copy = new GameObject { activeSelf = false };
             copies[this] = copy;
             copies[transform] = copy.transform;
-            copy.transform.localPosition = transform.localPosition;
             foreach (var component in _components.Where(component => component != transform))
             {
                 copies[component] = copy.AddComponent(component.GetType());
@@ -157,8 +156,6 @@ namespace UnityEngine
     public struct Vector3
     {
         public float x;
-        public float y;
-        public float z;
 
         public static readonly Vector3 zero;
     }
