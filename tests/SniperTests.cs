@@ -78,10 +78,10 @@ public class SniperTests
         Assert.That(regions.PreviousSelectedSpecialLevel(false), Is.Null);
     }
 
-    private static UISpecialPage Show(int region, int level, bool missionStart)
+    private static UISpecialPage Show(int region, int level, bool missionStart, UISpecialPage page = null)
     {
         Scenes.Select(region, level);
-        var page = Scenes.LoadSpecialPage();
+        page = page ?? Scenes.LoadSpecialPage();
         page.SelectMissionStartOrOff = missionStart;
         return page;
     }
@@ -111,6 +111,11 @@ public class SniperTests
         Scenes.Play(2);
         Assert.That(grid.localPosition.x, Is.EqualTo(-2000));
         Assert.That(Scenes.Strip(page)[10], Is.EqualTo("S1.3 locked fill 0 plays next"));
+        Show(3, 0, false, page);
+        Scenes.Play(2);
+        page.Get<GameObject>("_hasPassSpecialItem").GetComponent<SpecialAnimatorEvent>().OnSpecialAnimEnd();
+        Scenes.Play(2);
+        Assert.That(grid.localPosition.x, Is.EqualTo(-2500));
     }
 
     [Test]
@@ -167,7 +172,7 @@ public class SniperTests
     [TestCase(2, "S1.0", "== R1, == R2, == R3 locked last")]
     public void StripHoldsTheRegionsAroundTheSelectedOne(int region, string firstPin, string headers)
     {
-        var strip = Scenes.Strip(Show(region, 1, true));
+        var strip = Scenes.Strip(Show(region, 1, true, Show((region + 1) % 3, 1, true)));
         Assert.That(strip[1], Does.StartWith(firstPin));
         Assert.That(string.Join(", ", strip.Where(item => item.StartsWith("=="))), Is.EqualTo(headers));
     }

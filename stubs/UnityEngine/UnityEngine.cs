@@ -9,10 +9,16 @@ namespace UnityEngine
     public class Object
     {
         public string name;
+        private bool _destroyed;
 
         public static implicit operator bool(Object target)
         {
-            return !ReferenceEquals(target, null);
+            return !ReferenceEquals(target, null) && !target._destroyed;
+        }
+
+        public static void Destroy(Object target)
+        {
+            target._destroyed = true;
         }
 
         public static T Instantiate<T>(T original) where T : Object

@@ -181,8 +181,10 @@ namespace Sniper.UI.Menus
 
 
                 var preSpecialIndex = 0;
-                if (_specialItemList == null || _specialItemList.Count == 0)
+                if (_specialItemList == null || _specialItemList.Count(item => item.GetComponent<UISpecialPin>()) != newSpecials.Count)
                 {
+                    _specialItemList.ForEach(item => Destroy(item.gameObject));
+                    _specialItemList.Clear();
                     for (var i = 0; i < newSpecials.Count(); i++)
                     {
                         if (i % 5 == 0)
@@ -308,7 +310,7 @@ namespace Sniper.UI.Menus
 
         private void ShowNextLevel()
         {
-            if (_hasPassSpecialItem == _nextSpecialItem || !_nextSpecialItem.GetComponent<UISpecialPin>().Lock)
+            if (_hasPassSpecialItem == _nextSpecialItem || !_nextSpecialItem.GetComponent<UISpecialPin>() || !_nextSpecialItem.GetComponent<UISpecialPin>().Lock)
             {
                 return;
             }
