@@ -13,7 +13,7 @@ public class App : MonoBehaviour
     public static ISocialNetwork Facebook { get; private set; }
     public static NetworkUser NetworkUser { get; private set; }
     public static MenuMusic MenuMusic { get; private set; }
-    public static bool IsVaild { get; private set; }
+    public static bool IsValid { get; private set; }
 
     public static LevelData SelectedLevel
     {
@@ -33,11 +33,11 @@ public class App : MonoBehaviour
 
     private void OnEnable()
     {
-        IsVaild = true;
+        IsValid = true;
     }
 
     private void OnDisable()
     {
-        IsVaild = false;
+        IsValid = false;
     }
 }

@@ -16,7 +16,7 @@ namespace Sniper.UI.Menus
         }
         private void OnDisable()
         {
-            if (App.IsVaild)
+            if (App.IsValid)
             {
                 App.Facebook.UserChanged -= OnFacebookUserChanged;
                 App.Facebook.SessionStateChanged -= OnFacebookSessionChanged;

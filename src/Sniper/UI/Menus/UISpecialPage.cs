@@ -49,7 +49,7 @@ namespace Sniper.UI.Menus
         public event System.Action<SpecialLevelData> EndPageCallBack;
         public event System.Action ShowBannerPopUp;
 
-        public Material LockMaterail
+        public Material LockMaterial
         {
             get { return _lockMaterial; }
         }

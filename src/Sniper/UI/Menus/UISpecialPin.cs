@@ -43,10 +43,10 @@ namespace Sniper.UI.Menus
             if (((SpecialLevelData) level).Picture)
             {
                 _mapBg.texture = ((SpecialLevelData) level).Picture;
-                _mapBg.material = level.IsCompleted && !IsCurrent ? _specialPage.LockMaterail : null;
+                _mapBg.material = level.IsCompleted && !IsCurrent ? _specialPage.LockMaterial : null;
                 if (_specialPage.SelectMissionStartOrOff && IsCurrent)
                 {
-                    _mapBg.material = _specialPage.LockMaterail;
+                    _mapBg.material = _specialPage.LockMaterial;
                 }
             }
 
