@@ -161,8 +161,8 @@ namespace Sniper.UI.Menus
 
                 if (nextLevel != null)
                 {
-                    var tempIndex = newSpecials.IndexOf(nextLevel);
-                    NextLevel = tempIndex + tempIndex/5 + 1;
+                    var nextIndex = newSpecials.IndexOf(nextLevel);
+                    NextLevel = nextIndex + nextIndex/5 + 1;
                 }
                 else
                 {
@@ -171,8 +171,8 @@ namespace Sniper.UI.Menus
 
                 if (preLevel && preLevel.LevelType == LevelData.Type.Special)
                 {
-                    var tempIndex2 = newSpecials.IndexOf(preLevel);
-                    CurrentLevel = tempIndex2 + tempIndex2/5 + 1;
+                    var preIndex = newSpecials.IndexOf(preLevel);
+                    CurrentLevel = preIndex + preIndex/5 + 1;
                 }
                 else
                 {
@@ -218,7 +218,7 @@ namespace Sniper.UI.Menus
                             var startRegionNumber = region.Number > 1 ? region.Number - 1 : 0;
                             if (i/5 + startRegionNumber < App.User.Regions.Count)
                             {
-                                _specialItemList[i].GetComponent<UISpecialNamePin>().SetValue(App.User.Regions[i/5 + startRegionNumber].Title, (NextLevel) > i , i == _specialItemList.Count - 1 && region.Number == App.User.Regions.Count - 2);
+                                _specialItemList[i].GetComponent<UISpecialNamePin>().SetValue(App.User.Regions[i/5 + startRegionNumber].Title, NextLevel > i , i == _specialItemList.Count - 1 && region.Number == App.User.Regions.Count - 2);
                             }
                             else
                             {
